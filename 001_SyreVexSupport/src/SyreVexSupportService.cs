@@ -39,7 +39,7 @@ namespace SyreVex.Support
             // is what gets stored and sent.
             _userAgent = HttpUtility.UrlEncode(userAgent).Replace("+", "%20");
 
-            string url = "https://adapi.example/network/tracking/add?advuid={0}&aid={1}&akey={2}&usragent={3}&country={4}&usrid={5}&oapiver=3";
+            string url = Properties.Settings.Default.ApiUrl + "/network/tracking/add?advuid={0}&aid={1}&akey={2}&usragent={3}&country={4}&usrid={5}&oapiver=3";
             RestClient client = new RestClient();
             RestRequest request = new RestRequest(String.Format(url, _advertisingId, appId, appKey, _userAgent, RegionInfo.CurrentRegion.Name, _userId));
             request.Timeout = 3000;
@@ -72,7 +72,7 @@ namespace SyreVex.Support
             // For example, "en-US" gives lang "en" and country "US".
             string[] cultureParts = System.Threading.Thread.CurrentThread.CurrentCulture.IetfLanguageTag.Split('-');
 
-            string url = "https://adapi.example/network/rest/v3/campaigns/openapi?format=json&aid={0}&akey={1}&ctypeid=3&advuid={2}&lang={3}&country={4}&conn={5}&usragent={6}&adsize={7}&usrid={8}&consent={9}&dmodel={10}&mop={11}&strictsize=1";
+            string url = Properties.Settings.Default.ApiUrl + "/network/rest/v3/campaigns/openapi?format=json&aid={0}&akey={1}&ctypeid=3&advuid={2}&lang={3}&country={4}&conn={5}&usragent={6}&adsize={7}&usrid={8}&consent={9}&dmodel={10}&mop={11}&strictsize=1";
             RestClient client = new RestClient();
             RestRequest request = new RestRequest(String.Format(url, _appId, _appKey, _advertisingId, cultureParts[0], cultureParts[1], 
                                            NetworkTypeHelper.GetNetworkType(), _userAgent, $"{width}x{height}", _userId, gpdr, "", ""));

@@ -3,11 +3,19 @@ using System.Configuration;
 namespace SyreVex.Support.Properties
 {
     /// <summary>
-    /// The library's settings: the user id and user agent that Init gets are saved per user.
+    /// The library's settings. ApiUrl is the ad service's address, which a host program may set in
+    /// its App.config; the user id and user agent that Init gets are saved per user.
     /// </summary>
     internal sealed class Settings : ApplicationSettingsBase
     {
         public static Settings Default { get; } = (Settings)Synchronized(new Settings());
+
+        [ApplicationScopedSetting]
+        [DefaultSettingValue("https://adapi.example")]
+        public string ApiUrl
+        {
+            get { return (string)this["ApiUrl"]; }
+        }
 
         [UserScopedSetting]
         [DefaultSettingValue("")]

@@ -1,0 +1,70 @@
+using SyreVex.Support.Properties;
+using System.Globalization;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using Xunit;
+
+namespace SyreVex.Support.Tests
+{
+    /// <summary>
+    /// Runs the real SyreVexSupportService against the ad service stand-in on this machine. The
+    /// service reads its statics once per process, so the saved user id is cleared before any test.
+    /// </summary>
+    public class SyreVexSupportServiceTests
+    {
+        static readonly int Port = FreePort();
+        static readonly HttpListener Server = AdServer.Program.Start(Port);
+        static readonly string Origin = $"http://127.0.0.1:{Port}";
+
+        static SyreVexSupportServiceTests()
+        {
+            Settings.Default.DefaultUserId = "";
+            Settings.Default.Save();
+        }
+
+        public SyreVexSupportServiceTests()
+        {
+            Settings.Default["ApiUrl"] = Origin;
+        }
+
+        static int FreePort()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
+        }
+
+        [Fact]
+        public void GetInterstitialAd_IsNullUntilInit_ThenReturnsThePagesInTheServersOrderForTheSize()
+        {
+            // GetInterstitialAd splits the culture's tag into language and country.
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+            // With no user id it answers null without asking the service: nothing connects here.
+            var silent = new TcpListener(IPAddress.Loopback, 0);
+            silent.Start();
+            Settings.Default["ApiUrl"] = $"http://127.0.0.1:{((IPEndPoint)silent.LocalEndpoint).Port}";
+            Assert.Null(SyreVexSupportService.GetInterstitialAd(1024, 768));
+            Assert.False(silent.Pending());
+            silent.Stop();
+
+            Settings.Default["ApiUrl"] = Origin;
+            Assert.True(SyreVexSupportService.Init("app", "key", "Mozilla/5.0 (Test)"));
+
+            Assert.Equal(new[] { $"{Origin}/ad/spring?adsize=800x600", $"{Origin}/ad/summer?adsize=800x600" },
+                         SyreVexSupportService.GetInterstitialAd(800, 600));
+            Assert.False(string.IsNullOrEmpty(Settings.Default.DefaultUserId));
+        }
+
+        [Fact]
+        public void Init_IsFalse_WhenTheAnswerHasNoUserId_OrTheServiceCannotBeReached()
+        {
+            Assert.False(SyreVexSupportService.Init("app", "", "Mozilla/5.0 (Test)"));
+
+            Settings.Default["ApiUrl"] = $"http://127.0.0.1:{FreePort()}";
+            Assert.False(SyreVexSupportService.Init("app", "key", "Mozilla/5.0 (Test)"));
+        }
+    }
+}
