@@ -15,6 +15,7 @@ namespace PictureProcess
         public static readonly NetPowAnalysisUnite.DataServicesPlatform NetPowPackageChanne = NetPowAnalysisUnite.DataServicesPlatform.MicrosoftStore;
         public App()
         {
+            GalaSoft.MvvmLight.Ioc.SimpleIoc.Default.Register<ViewModels.Controls.MenuControlViewModel>();
             // Runs in the constructor so the exception handlers are attached before the startup
             // window is created.
             AddExceptionAnalysis();

@@ -55,6 +55,7 @@ namespace PictureProcess.Views.Controls
         {
             Application.Current.Dispatcher.Invoke(() =>
             {
+                adControl.Visibility = Visibility.Collapsed;
             });
         }
 
@@ -71,6 +72,7 @@ namespace PictureProcess.Views.Controls
                     {
                         Application.Current.Dispatcher.Invoke(() =>
                         {
+                            adControl.DataContext = data[0];
                         });
                     }
                 }

@@ -103,9 +103,9 @@ namespace PictureProcess.Views.Controls
                 do
                 {
                     System.Threading.Thread.Sleep(100);
-                    // Truncates toward zero: 4.95 s left shows 4, and 0.9 s shows 0, which ends
-                    // the loop about a second before the deadline.
-                    DueSeconds = (int)(due - DateTime.Now).TotalSeconds;
+                    // Rounds up: 4.95 s left shows 5, and 0.9 s shows 1, so the loop ends at the
+                    // deadline.
+                    DueSeconds = (int)Math.Ceiling((due - DateTime.Now).TotalSeconds);
                 }
                 while (DueSeconds > 0);
                 Close();
