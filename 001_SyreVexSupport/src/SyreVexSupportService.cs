@@ -69,20 +69,23 @@ namespace SyreVex.Support
             {
                 return null;
             }
-            // For example, "en-US" gives lang "en" and country "US".
+            // For example, "en-US" gives lang "en" and country "US", and "sr-Latn-RS" country "RS". The
+            // country is the first later part of two letters or three digits, or empty when the tag has none.
             string[] cultureParts = System.Threading.Thread.CurrentThread.CurrentCulture.IetfLanguageTag.Split('-');
+            string country = cultureParts.Skip(1).FirstOrDefault(part => part.Length == 2 || part.Length == 3 && part.All(char.IsDigit)) ?? "";
 
             string url = Properties.Settings.Default.ApiUrl + "/network/rest/v3/campaigns/openapi?format=json&aid={0}&akey={1}&ctypeid=3&advuid={2}&lang={3}&country={4}&conn={5}&usragent={6}&adsize={7}&usrid={8}&consent={9}&dmodel={10}&mop={11}&strictsize=1";
             RestClient client = new RestClient();
-            RestRequest request = new RestRequest(String.Format(url, _appId, _appKey, _advertisingId, cultureParts[0], cultureParts[1], 
+            RestRequest request = new RestRequest(String.Format(url, _appId, _appKey, _advertisingId, cultureParts[0], country, 
                                            NetworkTypeHelper.GetNetworkType(), _userAgent, $"{width}x{height}", _userId, gpdr, "", ""));
             request.Timeout = 3000;
             IRestResponse<IEnumerable<InterstitialAdModel>> response = client.Execute<IEnumerable<InterstitialAdModel>>(request);
 
             if (response.IsSuccessful && response.StatusCode == HttpStatusCode.OK)
             {
-                // One page address per returned campaign, in the server's order.
-                return response.Data.Select(item => item.Adweburl).ToArray();
+                // One page address per returned campaign, in the server's order; null when the answer
+                // holds no list.
+                return response.Data?.Select(item => item.Adweburl).ToArray();
             }
 
             return null;

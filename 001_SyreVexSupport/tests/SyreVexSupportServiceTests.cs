@@ -1,7 +1,9 @@
 using SyreVex.Support.Properties;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
 using System.Threading;
 using Xunit;
 
@@ -56,6 +58,32 @@ namespace SyreVex.Support.Tests
             Assert.Equal(new[] { $"{Origin}/ad/spring?adsize=800x600", $"{Origin}/ad/summer?adsize=800x600" },
                          SyreVexSupportService.GetInterstitialAd(800, 600));
             Assert.False(string.IsNullOrEmpty(Settings.Default.DefaultUserId));
+
+            // A service that answers OK with no list: GetInterstitialAd gives null. The country sent
+            // is the tag's region, also after a script part, and empty for a tag without one.
+            var countries = new List<string>();
+            int barePort = FreePort();
+            var bare = new HttpListener();
+            bare.Prefixes.Add($"http://127.0.0.1:{barePort}/");
+            bare.Start();
+            new Thread(() =>
+            {
+                for (int i = 0; i < 3; i++)
+                {
+                    var context = bare.GetContext();
+                    countries.Add(context.Request.QueryString["country"]);
+                    var body = Encoding.UTF8.GetBytes(i == 0 ? "" : "null");
+                    context.Response.OutputStream.Write(body, 0, body.Length);
+                    context.Response.Close();
+                }
+            }) { IsBackground = true }.Start();
+            Settings.Default["ApiUrl"] = $"http://127.0.0.1:{barePort}";
+            foreach (var culture in new[] { "en-US", "sr-Latn-RS", "en" })
+            {
+                Thread.CurrentThread.CurrentCulture = new CultureInfo(culture);
+                Assert.Null(SyreVexSupportService.GetInterstitialAd(800, 600));
+            }
+            Assert.Equal(new[] { "US", "RS", "" }, countries);
         }
 
         [Fact]
