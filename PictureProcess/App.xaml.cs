@@ -8,11 +8,11 @@ namespace PictureProcess
     /// </summary>
     public partial class App
     {
-        private long UPdateTime;
+        private long _updateTime;
         public static long FirstInstallTime = 0;
-        public static readonly Version PackageVesion = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version;
+        public static readonly Version PackageVersion = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version;
         public static readonly GoogleAnalysis.Shared.DataServicesPlatform PackageChannel = GoogleAnalysis.Shared.DataServicesPlatform.MicrosoftStore;
-        public static readonly NetPowAnalysisUnite.DataServicesPlatform NetPowPackageChanne = NetPowAnalysisUnite.DataServicesPlatform.MicrosoftStore;
+        public static readonly NetPowAnalysisUnite.DataServicesPlatform NetPowPackageChannel = NetPowAnalysisUnite.DataServicesPlatform.MicrosoftStore;
         public App()
         {
             GalaSoft.MvvmLight.Ioc.SimpleIoc.Default.Register<ViewModels.Controls.MenuControlViewModel>();
@@ -22,35 +22,35 @@ namespace PictureProcess
         }
         private void AddExceptionAnalysis()
         {
-            var dicinfo = new System.IO.DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            var directoryInfo = new System.IO.DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
             // The update time is the install folder's last-write time, in Unix milliseconds.
-            this.UPdateTime = new DateTimeOffset(dicinfo.LastWriteTime).ToUnixTimeMilliseconds();
+            this._updateTime = new DateTimeOffset(directoryInfo.LastWriteTime).ToUnixTimeMilliseconds();
 
-            var SettingsMeth = PictureProcess.Properties.Settings.Default;
+            var settings = PictureProcess.Properties.Settings.Default;
             // Only on first launch: the current local time is written once and saved, and later
             // starts keep it.
-            if (string.IsNullOrEmpty(SettingsMeth["FirstInstallTime"]?.ToString()))
+            if (string.IsNullOrEmpty(settings["FirstInstallTime"]?.ToString()))
             {
-                SettingsMeth["FirstInstallTime"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
-                SettingsMeth.Save();
+                settings["FirstInstallTime"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+                settings.Save();
             }
 
             // Parsed back with the current culture and converted using the local offset.
-            App.FirstInstallTime = new DateTimeOffset(Convert.ToDateTime(SettingsMeth["FirstInstallTime"])).ToUnixTimeMilliseconds();
+            App.FirstInstallTime = new DateTimeOffset(Convert.ToDateTime(settings["FirstInstallTime"])).ToUnixTimeMilliseconds();
 
             //进行GA分析
             GoogleAnalysis.Shared.AnalysisServices.Init(
                 propertyId: "UA-XXXXXXXXX-X",
                 appName: "PS修图软件",
-                appVersion: App.PackageVesion.ToString(3),
+                appVersion: App.PackageVersion.ToString(3),
                 platform: App.PackageChannel);
             //进行NP分析
             NetPowAnalysisUnite.NetPowAnalysisManager.ReportAppLaunch(
                programId: "YOUR_PROGRAM_ID",
-               version: App.PackageVesion.ToString(3),
-               channel: App.NetPowPackageChanne,
-               firstInstallTime: Convert.ToInt64(App.FirstInstallTime),
-               lastUpdateTime: UPdateTime,
+               version: App.PackageVersion.ToString(3),
+               channel: App.NetPowPackageChannel,
+               firstInstallTime: App.FirstInstallTime,
+               lastUpdateTime: _updateTime,
                name: "PictureProcess");
 
             //注册异常处理事件。
