@@ -61,7 +61,7 @@ namespace SyreVex.Support
             return false;
         }
 
-        public static string[] GetInterstitialAd(int width = 1024, int height = 768, int gpdr = -1)
+        public static string[] GetInterstitialAd(int width = 1024, int height = 768, int gdpr = -1)
         {
             // Returns null until a user id exists, either from saved settings or from a successful
             // Init.
@@ -77,7 +77,7 @@ namespace SyreVex.Support
             string url = Properties.Settings.Default.ApiUrl + "/network/rest/v3/campaigns/openapi?format=json&aid={0}&akey={1}&ctypeid=3&advuid={2}&lang={3}&country={4}&conn={5}&usragent={6}&adsize={7}&usrid={8}&consent={9}&dmodel={10}&mop={11}&strictsize=1";
             RestClient client = new RestClient();
             RestRequest request = new RestRequest(String.Format(url, _appId, _appKey, _advertisingId, cultureParts[0], country, 
-                                           NetworkTypeHelper.GetNetworkType(), _userAgent, $"{width}x{height}", _userId, gpdr, "", ""));
+                                           NetworkTypeHelper.GetNetworkType(), _userAgent, $"{width}x{height}", _userId, gdpr, "", ""));
             request.Timeout = 3000;
             IRestResponse<IEnumerable<InterstitialAdModel>> response = client.Execute<IEnumerable<InterstitialAdModel>>(request);
 

@@ -18,7 +18,7 @@ namespace SyreVex.Support.Views
 
             browser.Navigating += Browser_Navigating;
             browser.Navigated += Browser_Navigated;
-            this.DataContextChanged += AdViewControl_DataContextChanged;
+            this.DataContextChanged += InterstitialAdControl_DataContextChanged;
 
         }
 
@@ -33,11 +33,11 @@ namespace SyreVex.Support.Views
             loadGrid.Visibility = Visibility.Collapsed;
         }
 
-        private void AdViewControl_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
+        private void InterstitialAdControl_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
             // Only a non-blank string data context starts navigation. Other values leave the
             // current page as it is.
-            if (!string.IsNullOrWhiteSpace((e.NewValue as string)?.ToString()))
+            if (!string.IsNullOrWhiteSpace(e.NewValue as string))
             {
                 // Stays hidden until Navigated fires, so the spinner shows instead of a
                 // half-loaded page.
