@@ -61,7 +61,7 @@ namespace PictureProcess
         /// </summary>
         public System.Drawing.Bitmap PreviewBitmap
         {
-            get => (System.Drawing.Bitmap)this._previewBitmap?.Clone() ?? null;
+            get => (System.Drawing.Bitmap)this._previewBitmap?.Clone();
             set {
                 this._previewBitmap?.Dispose();
                 this._previewBitmap = value;

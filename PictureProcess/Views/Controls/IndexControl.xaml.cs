@@ -21,8 +21,8 @@ namespace PictureProcess.Views.Controls
             wb.Navigated += (sender, e) =>
             {
                 object host = wb.Document.Window.DomWindow;
-                var res = host.GetType().InvokeMember("navigator", System.Reflection.BindingFlags.GetProperty, null, host, new object[] { });
-                var userAgent = res.GetType().InvokeMember("userAgent", System.Reflection.BindingFlags.GetProperty, null, res, new object[] { });
+                var navigator = host.GetType().InvokeMember("navigator", System.Reflection.BindingFlags.GetProperty, null, host, new object[] { });
+                var userAgent = navigator.GetType().InvokeMember("userAgent", System.Reflection.BindingFlags.GetProperty, null, navigator, new object[] { });
 
                 // No countdown here; the Init result alone decides between LoadAdAsync and Close.
                 IsInitSuccessed = SyreVex.Support.SyreVexSupportService.Init("YOUR_SYREVEX_APP_ID", "YOUR_SYREVEX_APP_KEY", userAgent.ToString());

@@ -27,8 +27,8 @@ namespace PictureProcess.Views.Controls
                 // navigator.userAgent is read by reflection from the COM DOM window, since the
                 // managed wrapper exposes no such property.
                 object host = wb.Document.Window.DomWindow;
-                var res = host.GetType().InvokeMember("navigator", System.Reflection.BindingFlags.GetProperty, null, host, new object[] { });
-                var userAgent = res.GetType().InvokeMember("userAgent", System.Reflection.BindingFlags.GetProperty, null, res, new object[] { });
+                var navigator = host.GetType().InvokeMember("navigator", System.Reflection.BindingFlags.GetProperty, null, host, new object[] { });
+                var userAgent = navigator.GetType().InvokeMember("userAgent", System.Reflection.BindingFlags.GetProperty, null, navigator, new object[] { });
 
                 // The countdown starts before Init, so the advert still collapses after DueSeconds
                 // even if Init or ad loading takes long.
